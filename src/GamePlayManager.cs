@@ -97,6 +97,7 @@ public class GamePlayManager : MonoBehaviour {
 		WeaponBehavior.onFireOneShot += WeaponBehavior_onFireOneShot;
 
 		CharacterBehaviour.OnCharacterEscaped += CharacterBehaviour_OnCharacterEscaped;
+		S3DCharacterDamage.onDie += S3DCharacterDamage_onDie;
 	}
 
 	void OnDisable() {
@@ -114,6 +115,7 @@ public class GamePlayManager : MonoBehaviour {
 		WeaponBehavior.onFireOneShot -= WeaponBehavior_onFireOneShot;
 
 		CharacterBehaviour.OnCharacterEscaped -= CharacterBehaviour_OnCharacterEscaped;
+		S3DCharacterDamage.onDie -= S3DCharacterDamage_onDie;
 	}
 
 
@@ -220,7 +222,7 @@ public class GamePlayManager : MonoBehaviour {
 		S3DCharacterDamage _c = characterObj.GetComponent<S3DCharacterDamage> ();
 
 		// Returns even when the level has already ended, so these kills are never counted.
-		if (_ch.type == CharacterTypeEnum.INNOCENT || _ch.type == CharacterTypeEnum.CIVILIANMALE) {
+		if (_ch.type == CharacterTypeEnum.CIVILIANFEMALE || _ch.type == CharacterTypeEnum.CIVILIANMALE) {
 			if (!isLevelEnd) {
 				isLevelEnd = true;
 				_levelCompltFailScript.txt_failHint.text = Constants.LevelFailHintTexts(LevelFailHintEnum.INNOCENTKILL);

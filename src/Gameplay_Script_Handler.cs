@@ -54,8 +54,8 @@ public class Gameplay_Script_Handler : MonoBehaviour
 
         PlayerPrefs.SetInt("ChartBoastPart", 1);     //play interstitial
         Debug.Log("Hide Banner and Log Screen Event Call Sent");
-        ConsoliPELDERIXUtills.logScreen("User started playing : " + selectedLevel_Prefs);
-        ConsoliPELDERIXUtills.hideBanner();
+        ConsoliGSSUtills.logScreen("User started playing : " + selectedLevel_Prefs);
+        ConsoliGSSUtills.hideBanner();
         // Levels are indexed by their number, so level 1 is totalLevels[1]; objectiveText is
         // shifted, so level 1 uses objectiveText[0].
         if (selectedLevel_Prefs <= totalLevels.Length)
@@ -219,7 +219,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
         {
             SoundManager_Script._instance.buttonClickSound();
         }
-        ConsoliPELDERIXUtills.logScreen("User Rated from Gameplay");
+        ConsoliGSSUtills.logScreen("User Rated from Gameplay");
         Application.OpenURL(ConsoliAds.Instance.RateUsURL());
 
     }
@@ -362,7 +362,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
         // this scene do nothing.
         if (!level_complete_or_fail_event)
         {
-            ConsoliPELDERIXUtills.logScreen("User Failed LevelNo : " + selectedLevel_Prefs);
+            ConsoliGSSUtills.logScreen("User Failed LevelNo : " + selectedLevel_Prefs);
             level_complete_or_fail_event = true;
             if (SoundManager_Script._instance != null)
             {
@@ -384,7 +384,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
         {
             level_complete_or_fail_event = true;
 
-            ConsoliPELDERIXUtills.logScreen("User Completed LevelNo : " + selectedLevel_Prefs);
+            ConsoliGSSUtills.logScreen("User Completed LevelNo : " + selectedLevel_Prefs);
 
             // Unlock advances only when the highest unlocked level is beaten: playing 4 with 4
             // unlocked makes it 5; replaying 2 changes nothing.
@@ -431,8 +431,8 @@ public class Gameplay_Script_Handler : MonoBehaviour
         if (paused)
         {
             Debug.Log("Interstitial Call Sent Now Show Ad = Pause Interstitial");
-            ConsoliPELDERIXUtills.logScreen("Game Paused.");
-            ConsoliPELDERIXUtills.showAd(3);
+            ConsoliGSSUtills.logScreen("Game Paused.");
+            ConsoliGSSUtills.showAd(3);
         }
         else
         {
@@ -470,7 +470,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
             displayAdsOnce = true;
             PlayerPrefs.SetInt("ChartBoastPart", 1);     //play interstitial
             Debug.Log("Interstitial Call Sent Now Show Ad = Gameplay(Fail/Complete) Interstitial");
-            ConsoliPELDERIXUtills.showAd(2);
+            ConsoliGSSUtills.showAd(2);
         }
     }
 
@@ -493,6 +493,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
         GamePlayUIManager.OnButtonUp += GamePlayUIManager_OnButtonUp;
         WeaponBehavior.onBulletsUpdate += WeaponBehavior_onBulletsUpdate;
         WeaponBehavior.onFireOneShot += WeaponBehavior_onFireOneShot;
+        S3DCharacterDamage.onDie += S3DCharacterDamage_onDie;
     }
 
     void OnDisable()
@@ -501,6 +502,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
         GamePlayUIManager.OnButtonUp -= GamePlayUIManager_OnButtonUp;
         WeaponBehavior.onBulletsUpdate -= WeaponBehavior_onBulletsUpdate;
         WeaponBehavior.onFireOneShot -= WeaponBehavior_onFireOneShot;
+        S3DCharacterDamage.onDie -= S3DCharacterDamage_onDie;
     }
 
     private void GamePlayUIManager_OnButtonDown(GameObject obj)

@@ -122,7 +122,7 @@ namespace TorteTo
 			}
 			Application.OpenURL ("http://play.google.com/store/apps/details?id=" + promotionalSprites [currentPromotionIndex]._package);
 			try{
-				ConsoliPELDERIXUtills.logScreen("CustomCrossPromotionClicked");
+				ConsoliGSSUtills.logScreen("CustomCrossPromotionClicked");
 				}catch(Exception){
 					
 				}

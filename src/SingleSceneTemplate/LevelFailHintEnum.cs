@@ -1,0 +1,5 @@
+namespace SingleSceneTemplate {
+	public enum LevelFailHintEnum {
+		INNOCENTKILL, HEADSHOT
+	}
+}

@@ -1,0 +1,5 @@
+namespace SingleSceneTemplate {
+	public class ObjectiveScreenModel {
+		public string objectiveTxt;
+	}
+}

@@ -1,0 +1,33 @@
+// Each test starts the player afresh, with the example's scenes registered, and drives it with the
+// example's own commands.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+public abstract class SceneTest
+{
+	protected SceneTest ()
+	{
+		Host.Reset ();
+		Host.Output = line => { };
+		Scenes.Register ();
+	}
+
+	protected static void Run (params string[] commands)
+	{
+		foreach (string command in commands)
+			Commands.Run (command);
+	}
+
+	protected static GameObject Find (string name)
+	{
+		return Host.Find (name);
+	}
+
+	protected static bool Printed (string text)
+	{
+		return Host.Lines.Any (line => line.Contains (text));
+	}
+}
