@@ -49,44 +49,48 @@ public static class Commands
 		GameObject target = Object (w [1]);
 		if (target == null)
 			return;
+		Action act;
 		switch (w [0]) {
 		case "click":
-			Button button = target.GetComponent<Button> ();
-			if (button == null || !button.isActiveAndEnabled || !button.interactable) {
-				Host.Print ("not clickable: " + w [1]);
-				return;
-			}
-			button.onClick.Invoke ();
+			act = () => {
+				Button button = target.GetComponent<Button> ();
+				if (button == null || !button.isActiveAndEnabled || !button.interactable)
+					Host.Print ("not clickable: " + w [1]);
+				else
+					button.onClick.Invoke ();
+			};
 			break;
 		case "press":
-			GamePlayUIManager ui = Host.AllObjects ().Select (g => g.GetComponent<GamePlayUIManager> ()).First (u => u != null);
-			ui.ButtonDown (target);
-			ui.ButtonUp (target);
+			act = () => {
+				GamePlayUIManager ui = Host.AllObjects ().Select (g => g.GetComponent<GamePlayUIManager> ()).First (u => u != null);
+				ui.ButtonDown (target);
+				ui.ButtonUp (target);
+			};
 			break;
 		case "enter":
-			Host.TriggerEnter (target, Object (w [2]));
+			act = () => Host.TriggerEnter (target, Object (w [2]));
 			break;
 		case "exit":
-			Host.TriggerExit (target, Object (w [2]));
+			act = () => Host.TriggerExit (target, Object (w [2]));
 			break;
 		case "hit":
-			Host.CollisionEnter (target, Object (w [2]));
+			act = () => Host.CollisionEnter (target, Object (w [2]));
 			break;
 		case "drag":
-			Host.Drag (target, new Vector2 (Number (w [2]), Number (w [3])), new Vector2 (Number (w [4]), Number (w [5])));
+			act = () => Host.Drag (target, new Vector2 (Number (w [2]), Number (w [3])), new Vector2 (Number (w [4]), Number (w [5])));
 			break;
 		case "send":
 			if (w [2] == "PurchaseSuccessful" || w [2] == "PurchaseCanceled") {
 				Host.Print ("refused: only the store answers a purchase");
 				return;
 			}
-			target.SendMessage (w [2], w.Length > 3 ? w [3] : null);
+			act = () => target.SendMessage (w [2], w.Length > 3 ? w [3] : null);
 			break;
 		default:
 			Host.Print ("unknown command: " + w [0]);
 			return;
 		}
-		Host.Frame ();
+		Host.Frame (act);
 	}
 
 	static float Number (string s)

@@ -31,6 +31,8 @@ namespace UnityEngine
 		public static string sceneName = "";
 		public static int sceneIndex = -1;
 		public static GameObject aimed;
+		/// <summary>The proxy the game's web requests go through (set by tests, in-process); null: the http_proxy setting.</summary>
+		public static System.Net.IWebProxy proxy;
 		/// <summary>Raised once a loaded scene is built and woken.</summary>
 		public static event Action<string> SceneLoaded;
 
@@ -81,6 +83,7 @@ namespace UnityEngine
 			frameCount = 0;
 			pendingScene = null;
 			aimed = null;
+			proxy = null;
 			sceneName = "";
 			sceneIndex = -1;
 		}
@@ -137,7 +140,8 @@ namespace UnityEngine
 				Frame ();
 		}
 
-		public static void Frame ()
+		/// <summary>One frame; input, what a player does in it, comes after Start and before the physics and Update.</summary>
+		public static void Frame (Action input = null)
 		{
 			frameCount++;
 			Time.Advance ();
@@ -146,6 +150,8 @@ namespace UnityEngine
 					b.started = true;
 					Call (b, "Start");
 				}
+			if (input != null)
+				input ();
 			foreach (GameObject[] pair in stays.ToList ())
 				Contact (pair [0], pair [1], "OnTriggerStay");
 			foreach (Behaviour b in Behaviours ())
@@ -335,14 +341,22 @@ namespace UnityEngine
 				Call (b, "Awake");
 			}
 			if (b.isEnabled && b.gameObject.activeInHierarchy)
-				Call (b, "OnEnable");
+				Notify (b, true);
+		}
+
+		/// <summary>OnEnable or OnDisable, once for each change.</summary>
+		internal static void Notify (Behaviour b, bool on)
+		{
+			if (b.live == on)
+				return;
+			b.live = on;
+			Call (b, on ? "OnEnable" : "OnDisable");
 		}
 
 		static void SleepTree (GameObject g)
 		{
 			foreach (Behaviour b in g.components.OfType<Behaviour> ().ToList ()) {
-				if (b.awoken && b.isEnabled)
-					Call (b, "OnDisable");
+				Notify (b, false);
 				StopCoroutines (b as MonoBehaviour, c => true);
 			}
 			foreach (Transform c in g.transform.children.ToList ())
@@ -365,8 +379,7 @@ namespace UnityEngine
 				Component c = (Component)obj;
 				Behaviour b = c as Behaviour;
 				if (b != null && b.awoken) {
-					if (b.isActiveAndEnabled)
-						Call (b, "OnDisable");
+					Notify (b, false);
 					Call (b, "OnDestroy");
 				}
 				StopCoroutines (b as MonoBehaviour, x => true);
@@ -416,7 +429,7 @@ namespace UnityEngine
 				Component copy = (Component)c.CloneFields ();
 				Behaviour b = copy as Behaviour;
 				if (b != null)
-					b.awoken = b.started = false;
+					b.awoken = b.started = b.live = false;
 				Attach (g, copy);
 				map [c] = copy;
 			}

@@ -155,7 +155,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		internal bool awoken, started, isEnabled = true;
+		internal bool awoken, started, live, isEnabled = true;
 		public bool enabled {
 			get { return isEnabled; }
 			set {
@@ -163,7 +163,7 @@ namespace UnityEngine
 					return;
 				isEnabled = value;
 				if (awoken && gameObject.activeInHierarchy)
-					Host.Call (this, value ? "OnEnable" : "OnDisable");
+					Host.Notify (this, value);
 			}
 		}
 		public bool isActiveAndEnabled { get { return isEnabled && !IsDead && gameObject.activeInHierarchy; } }

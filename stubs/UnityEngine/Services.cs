@@ -225,6 +225,8 @@ namespace UnityEngine
 	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds (20) };
+		static HttpClient proxied;
+		static System.Net.IWebProxy proxiedBy;
 		readonly System.Threading.Tasks.Task<HttpResponseMessage> request;
 		byte[] body;
 		string failure;
@@ -233,7 +235,19 @@ namespace UnityEngine
 		public WWW (string url)
 		{
 			this.url = url;
-			request = client.GetAsync (url);
+			request = Client ().GetAsync (url);
+		}
+
+		/// <summary>The default client (http_proxy), or one through Host.proxy while the host sets it.</summary>
+		static HttpClient Client ()
+		{
+			if (Host.proxy == null)
+				return client;
+			if (proxiedBy != Host.proxy) {
+				proxiedBy = Host.proxy;
+				proxied = new HttpClient (new HttpClientHandler { Proxy = proxiedBy }) { Timeout = client.Timeout };
+			}
+			return proxied;
 		}
 
 		public string url { get; private set; }

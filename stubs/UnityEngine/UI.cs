@@ -60,8 +60,13 @@ namespace UnityEngine.Events
 		public void RemoveListener (UnityAction call) { calls.Remove (call); }
 		public void Invoke ()
 		{
+			// A listener's exception is printed, as the engine logs it and goes on.
 			foreach (UnityAction call in calls.ToArray ())
-				call ();
+				try {
+					call ();
+				} catch (Exception e) {
+					Host.Error ("Exception: " + e.GetType ().Name + ": " + e.Message + " (event listener)");
+				}
 		}
 	}
 }
