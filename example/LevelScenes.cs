@@ -99,20 +99,7 @@ public static class LevelScenes
 		levels = new GameObject[13];
 		fighterMom = simpleMom = policeVehicle = rccCamera = null;
 		// Sound and ads: the first copy is kept across scenes (MainMenu's, coming from it); these let a level start on its own.
-		Add<SoundManager_Script> (Obj ("SoundManager"), s => {
-			s.mmSound = Blank<AudioClip> ("menu_music");
-			s.gpSound = Blank<AudioClip> ("gameplay_music");
-			s.levelFail = Blank<AudioClip> ("level_fail");
-			s.levelComplete = Blank<AudioClip> ("level_complete");
-			s.buttonClick = Blank<AudioClip> ("button_click");
-			s.doorSound = Blank<AudioClip> ("door");
-			s.magicSound = Blank<AudioClip> ("magic");
-			s.pickUpSound = Blank<AudioClip> ("pick_up");
-			s.musicSource = Add<AudioSource> (s.gameObject, a => a.loop = true);
-			s.effectSource = Add<AudioSource> (s.gameObject);
-			s.levelEndSource = Add<AudioSource> (s.gameObject);
-			s.magicSource = Add<AudioSource> (s.gameObject);
-		});
+		MainMenuScene.SoundManager ();
 		Add<ConsoliAds> (Obj ("ConsoliAds"), a => a.rateUsURL = "market://details?id=com.example.momhero");
 
 		canvas = Obj ("Canvas");

@@ -99,6 +99,19 @@ public static class MainMenuScene
 			a.moreFunURL = "market://search?q=pub:Example+Games";
 		});
 
+		SoundManager ();
+
+		Add<LocalNotification> (Obj ("LocalNotification"), n => {
+			n.EnableLocalNotification = true;
+			n.appName = "Mom Hero";
+			n.NotificationText = "The city needs you, Mom! Come back and play.";
+			n.HoursDelay = 24;
+		});
+	}
+
+	/// <summary>The sound manager with its blank clips; a level scene holds one too, so that it can start on its own.</summary>
+	public static void SoundManager ()
+	{
 		GameObject sound = Obj ("SoundManager");
 		Add<SoundManager_Script> (sound, s => {
 			s.mmSound = Blank<AudioClip> ("menu_music");
@@ -113,13 +126,6 @@ public static class MainMenuScene
 			s.effectSource = Add<AudioSource> (sound);
 			s.levelEndSource = Add<AudioSource> (sound);
 			s.magicSource = Add<AudioSource> (sound);
-		});
-
-		Add<LocalNotification> (Obj ("LocalNotification"), n => {
-			n.EnableLocalNotification = true;
-			n.appName = "Mom Hero";
-			n.NotificationText = "The city needs you, Mom! Come back and play.";
-			n.HoursDelay = 24;
 		});
 	}
 }
