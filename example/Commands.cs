@@ -14,7 +14,7 @@ public static class Commands
 			return;
 		try {
 			Do (w);
-		} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException) {
+		} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException || e is NullReferenceException) {
 			Host.Print ("usage: see README.md (" + line + ")");
 		}
 	}

@@ -151,7 +151,11 @@ namespace UnityEngine
 					Call (b, "Start");
 				}
 			if (input != null)
-				input ();
+				try {
+					input ();
+				} catch (Exception e) {
+					Error ("Exception: " + e.GetType ().Name + ": " + e.Message + " (input)");
+				}
 			foreach (GameObject[] pair in stays.ToList ())
 				Contact (pair [0], pair [1], "OnTriggerStay");
 			foreach (Behaviour b in Behaviours ())
@@ -163,10 +167,7 @@ namespace UnityEngine
 			coroutines.RemoveAll (c => c.done);
 			foreach (Invocation inv in invocations.ToList ())
 				if (Time.timeD >= inv.next - 1e-6 && inv.owner != null && inv.owner.gameObject.activeInHierarchy) {
-					if (inv.rate > 0)
-						inv.next += inv.rate;
-					else
-						invocations.Remove (inv);
+					inv.next += inv.rate;
 					Call (inv.owner, inv.method);
 				}
 			invocations.RemoveAll (i => i.owner == null);
@@ -582,11 +583,6 @@ namespace UnityEngine
 		internal static void Invoke (MonoBehaviour owner, string method, float time, float rate)
 		{
 			invocations.Add (new Invocation { owner = owner, method = method, next = Time.timeD + time, rate = rate });
-		}
-
-		internal static void CancelInvoke (MonoBehaviour owner)
-		{
-			invocations.RemoveAll (i => i.owner == (object)owner);
 		}
 	}
 }

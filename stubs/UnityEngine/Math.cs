@@ -86,14 +86,12 @@ namespace UnityEngine
 		public static float Clamp01 (float v) { return Clamp (v, 0f, 1f); }
 		public static int CeilToInt (float v) { return (int)Math.Ceiling (v); }
 		public static float Round (float v) { return (float)Math.Round (v, MidpointRounding.ToEven); }
-		public static float Max (float a, float b) { return Math.Max (a, b); }
 	}
 
 	public static class Random
 	{
-		/// <summary>Seedable by the host so that runs repeat.</summary>
-		public static System.Random source = new System.Random (1);
+		// A fixed seed, so that runs repeat.
+		static readonly System.Random source = new System.Random (1);
 		public static int Range (int min, int max) { return max <= min ? min : source.Next (min, max); }
-		public static float Range (float min, float max) { return min + (float)source.NextDouble () * (max - min); }
 	}
 }

@@ -53,14 +53,11 @@ namespace UnityEngine
 
 		internal GameObject (bool bare) { }
 		public GameObject () : this ("New Game Object") { }
-		public GameObject (string name, params Type[] components)
+		public GameObject (string name)
 		{
 			this.name = name;
-			transform = Host.Attach<Transform> (this, components.Contains (typeof(RectTransform)) ? new RectTransform () : new Transform ());
+			transform = Host.Attach (this, new Transform ());
 			Host.AddRoot (this);
-			foreach (Type t in components)
-				if (!typeof(Transform).IsAssignableFrom (t))
-					AddComponent (t);
 		}
 
 		public bool activeSelf { get { return active; } }
@@ -94,21 +91,6 @@ namespace UnityEngine
 
 		public T GetComponent<T> () { return components.OfType<T> ().FirstOrDefault (c => !((Object)(object)c).IsDead); }
 		public Component GetComponent (Type t) { return components.FirstOrDefault (c => t.IsInstanceOfType (c) && !c.IsDead); }
-		public T[] GetComponents<T> () { return components.OfType<T> ().ToArray (); }
-		public T GetComponentInChildren<T> ()
-		{
-			foreach (GameObject go in Host.Tree (this))
-				if (go.activeInHierarchy && go.GetComponent<T> () != null)
-					return go.GetComponent<T> ();
-			return default(T);
-		}
-		public T GetComponentInParent<T> ()
-		{
-			for (Transform t = transform; t != null; t = t.parent)
-				if (t.gameObject.GetComponent<T> () != null)
-					return t.gameObject.GetComponent<T> ();
-			return default(T);
-		}
 
 		public bool CompareTag (string t) { return tag == t; }
 
@@ -145,9 +127,6 @@ namespace UnityEngine
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T> () { return gameObject.GetComponent<T> (); }
 		public Component GetComponent (Type t) { return gameObject.GetComponent (t); }
-		public T[] GetComponents<T> () { return gameObject.GetComponents<T> (); }
-		public T GetComponentInChildren<T> () { return gameObject.GetComponentInChildren<T> (); }
-		public T GetComponentInParent<T> () { return gameObject.GetComponentInParent<T> (); }
 		public bool CompareTag (string t) { return gameObject.CompareTag (t); }
 		public void SendMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage (methodName, value, options); }
 		public void SendMessageUpwards (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessageUpwards (methodName, value, options); }
@@ -178,13 +157,7 @@ namespace UnityEngine
 			return Host.StartCoroutine (this, (IEnumerator)m.Invoke (this, m.GetParameters ().Length == 0 ? null : new[] { value }), methodName);
 		}
 		public void StopCoroutine (string methodName) { Host.StopCoroutines (this, c => c.name == methodName); }
-		public void StopCoroutine (Coroutine routine) { Host.StopCoroutines (this, c => c == routine); }
-		public void StopCoroutine (IEnumerator routine) { Host.StopCoroutines (this, c => c.stack.Contains (routine)); }
-		public void StopAllCoroutines () { Host.StopCoroutines (this, c => true); }
 		public void InvokeRepeating (string methodName, float time, float repeatRate) { Host.Invoke (this, methodName, time, repeatRate); }
-		public void Invoke (string methodName, float time) { Host.Invoke (this, methodName, time, 0); }
-		public void CancelInvoke () { Host.CancelInvoke (this); }
-		public static void print (object message) { Debug.Log (message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -250,9 +223,7 @@ namespace UnityEngine
 	}
 
 	[AttributeUsage (AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage (AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage (AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute (string tooltip) { } }
-	[AttributeUsage (AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute (string header) { } }
 	[AttributeUsage (AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent (Type t) { } }
 	[AttributeUsage (AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu (string menuName) { } }
 }
