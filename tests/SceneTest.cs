@@ -12,6 +12,8 @@ public abstract class SceneTest
 	{
 		Host.Reset ();
 		Host.Output = line => { };
+		// The promotion's requests go to this machine, where nothing listens unless a test starts the promo server.
+		Host.proxy = new System.Net.WebProxy ("http://127.0.0.1:1");
 		Scenes.Register ();
 	}
 
