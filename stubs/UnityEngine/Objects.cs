@@ -25,8 +25,6 @@ namespace UnityEngine
 		}
 		public static bool operator != (Object a, Object b) { return !(a == b); }
 		public static implicit operator bool (Object o) { return o != null; }
-		public override bool Equals (object o) { return o is Object ? this == (Object)o : o == null && IsDead; }
-		public override int GetHashCode () { return base.GetHashCode (); }
 		public override string ToString () { return name + " (" + GetType ().Name + ")"; }
 
 		public static void Destroy (Object obj, float t = 0) { Host.Destroy (obj, t); }
