@@ -100,7 +100,7 @@ public static class LevelScenes
 		fighterMom = simpleMom = policeVehicle = rccCamera = null;
 		// Sound and ads: the first copy is kept across scenes (MainMenu's, coming from it); these let a level start on its own.
 		MainMenuScene.SoundManager ();
-		Add<ConsoliAds> (Obj ("ConsoliAds"), a => a.rateUsURL = "market://details?id=com.example.momhero");
+		Add<ConsoliAds> (Obj ("ConsoliAds"), a => a.rateUsURL = "market://details?id=com.example.thisgame");
 
 		canvas = Obj ("Canvas");
 		GameObject top = Obj ("TopButtons", canvas);

@@ -13,12 +13,12 @@ public static class MainMenuScene
 		Menus_Script_Handler menu = Add<Menus_Script_Handler> (handlerObject);
 		menu.enableHints_loadingScreen = true;
 		menu.usingAboutUs_Dialoug = true;
-		menu.aboutUs_text = "Mom Hero is made by a small team. Thank you for playing!";
-		menu.fb_Link = "https://www.facebook.com/momhero.example";
-		menu.youTube_Link = "https://www.youtube.com/momhero.example";
-		menu.twitterLink = "https://twitter.com/momhero_example";
-		menu.gPlus_Link = "https://plus.google.com/momhero.example";
-		menu.privacyLink = "https://momhero.example/privacy";
+		menu.aboutUs_text = "This game is made by a small team. Thank you for playing!";
+		menu.fb_Link = "https://www.facebook.com/thisgame.example";
+		menu.youTube_Link = "https://www.youtube.com/thisgame.example";
+		menu.twitterLink = "https://twitter.com/thisgame_example";
+		menu.gPlus_Link = "https://plus.google.com/thisgame.example";
+		menu.privacyLink = "https://thisgame.example/privacy";
 
 		GameObject canvas = Obj ("Canvas");
 
@@ -41,7 +41,7 @@ public static class MainMenuScene
 		}).gameObject;
 		GameObject promo = Obj ("CrossPromo", mainMenu);
 		Add<Image> (promo, i => i.color = new Color (1f, 1f, 1f, 0f));
-		CustomCrossPromo crossPromo = Add<CustomCrossPromo> (promo, c => c.ApplicationPackage = "com.example.momhero");
+		CustomCrossPromo crossPromo = Add<CustomCrossPromo> (promo, c => c.ApplicationPackage = "com.example.thisgame");
 		Add<Button> (promo).onClick.AddListener (crossPromo.onClick);
 
 		// Level selection: 12 level buttons, 4 a page, each locked (lock child 0) and not interactable.
@@ -90,12 +90,12 @@ public static class MainMenuScene
 
 		// Billing, ads (woken by the menu's OnEnable), sound and the local notification.
 		menu.gssInApp = Add<GSSInAppPurchases> (Obj ("InAppPurchases"), p => p.SKUS = new[] {
-			new GSSInAppPurchases.SKU { ID = "com.example.momhero.removeads" },
-			new GSSInAppPurchases.SKU { ID = "com.example.momhero.unlockall" }
+			new GSSInAppPurchases.SKU { ID = "com.example.thisgame.removeads" },
+			new GSSInAppPurchases.SKU { ID = "com.example.thisgame.unlockall" }
 		});
 		menu.consoliAds = Obj ("ConsoliAds", null, false);
 		Add<ConsoliAds> (menu.consoliAds, a => {
-			a.rateUsURL = "market://details?id=com.example.momhero";
+			a.rateUsURL = "market://details?id=com.example.thisgame";
 			a.moreFunURL = "market://search?q=pub:Example+Games";
 		});
 
@@ -103,7 +103,7 @@ public static class MainMenuScene
 
 		Add<LocalNotification> (Obj ("LocalNotification"), n => {
 			n.EnableLocalNotification = true;
-			n.appName = "Mom Hero";
+			n.appName = "This Game";
 			n.NotificationText = "The city needs you, Mom! Come back and play.";
 			n.HoursDelay = 24;
 		});

@@ -311,7 +311,7 @@ public class LevelTest : SceneTest
 	{
 		Play (3, level3Delivery);
 		Run ("click RateUsButton");
-		Assert.True (Printed ("url opened: market://details?id=com.example.momhero"));
+		Assert.True (Printed ("url opened: market://details?id=com.example.thisgame"));
 		Assert.Empty (Host.Errors);
 	}
 

@@ -157,10 +157,10 @@ public class MainMenuTest : SceneTest
 	public void M7_purchases_answer_unpaid_and_unlock_nothing ()
 	{
 		Start ("wait 3", "click PlayButton", "click UnlockAllButton");
-		Assert.True (Printed ("billing: purchase com.example.momhero.unlockall asked") && Printed ("Unlock All(Levels) InApp Canceled"));
+		Assert.True (Printed ("billing: purchase com.example.thisgame.unlockall asked") && Printed ("Unlock All(Levels) InApp Canceled"));
 		Assert.False (Active ("InAppSheet"));
 		Assert.False (Open (2));
-		Run ("click RestoreButton", "click BackButton", "click RemoveAdsButton", "send MenuHandler PurchaseSuccessful com.example.momhero.removeads");
+		Run ("click RestoreButton", "click BackButton", "click RemoveAdsButton", "send MenuHandler PurchaseSuccessful com.example.thisgame.removeads");
 		Assert.True (Printed ("Remove Ads InApp Canceled") && Printed ("billing: restore: nothing to restore") && Printed ("refused"));
 		Assert.True (Active ("RemoveAdsButton") && !Active ("InAppSheet"));
 		Assert.False (PlayerPrefs.HasKey ("RemoveAds") || PlayerPrefs.HasKey ("unlockLevel"));
@@ -171,10 +171,10 @@ public class MainMenuTest : SceneTest
 	public void M7_a_successful_purchase_gives_only_its_own_item ()
 	{
 		Start ("wait 3", "click PlayButton");
-		Menu.PurchaseSuccessful ("com.example.momhero.unlockall");
+		Menu.PurchaseSuccessful ("com.example.thisgame.unlockall");
 		Assert.True (Enumerable.Range (1, 12).All (Open));
 		Assert.False (Active ("UnlockAllButton") || PlayerPrefs.HasKey ("RemoveAds"));
-		Menu.PurchaseSuccessful ("com.example.momhero.removeads");
+		Menu.PurchaseSuccessful ("com.example.thisgame.removeads");
 		Assert.Equal (1, PlayerPrefs.GetInt ("RemoveAds"));
 		Assert.False (Active ("RemoveAdsButton"));
 		Assert.Empty (Host.Errors);
@@ -207,11 +207,11 @@ public class MainMenuTest : SceneTest
 	{
 		const string call = "android: net.agasper.unitynotification.UnityNotificationManager.SetRepeatingNotification(1, ";
 		Start ("wait 0.02");
-		Assert.Contains (call + "86400000, \"Mom Hero\", \"The city needs you, Mom! Come back and play.\"", Host.Lines.Single (l => l.StartsWith (call)));
+		Assert.Contains (call + "86400000, \"This Game\", \"The city needs you, Mom! Come back and play.\"", Host.Lines.Single (l => l.StartsWith (call)));
 		LocalNotification notification = Find ("LocalNotification").GetComponent<LocalNotification> ();
 		notification.isDebugOn = true;
 		Run ("send LocalNotification Start");
-		Assert.StartsWith (call + "120000, \"Mom Hero\", \"TEST NOTIFICATION. DEBUG MODE IS ON.\"", Host.Lines.Last (l => l.StartsWith (call)));
+		Assert.StartsWith (call + "120000, \"This Game\", \"TEST NOTIFICATION. DEBUG MODE IS ON.\"", Host.Lines.Last (l => l.StartsWith (call)));
 		notification.NotificationText = "";
 		Run ("send LocalNotification Start");
 		Assert.Equal (2, Host.Lines.Count (l => l.StartsWith (call)));
