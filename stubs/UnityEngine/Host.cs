@@ -424,7 +424,7 @@ namespace UnityEngine
 
 		static GameObject CopyTree (GameObject source, Transform parent, Dictionary<Object, Object> map)
 		{
-			GameObject g = new GameObject (true) { name = source.name, tag = source.tag, layer = source.layer, active = source.active };
+			GameObject g = new GameObject (true) { name = source.name, tag = source.tag, active = source.active };
 			map [source] = g;
 			foreach (Component c in source.components) {
 				Component copy = (Component)c.CloneFields ();
@@ -544,8 +544,6 @@ namespace UnityEngine
 				return ((WWW)w).Finish ();
 			if (w is Coroutine)
 				return ((Coroutine)w).done;
-			if (w is CustomYieldInstruction)
-				return !((CustomYieldInstruction)w).keepWaiting;
 			return true;
 		}
 

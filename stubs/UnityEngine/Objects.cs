@@ -45,7 +45,6 @@ namespace UnityEngine
 		internal List<Component> components = new List<Component> ();
 		internal bool active = true;
 		public string tag = "Untagged";
-		public int layer;
 		public Transform transform { get; internal set; }
 		public GameObject gameObject { get { return this; } }
 

@@ -127,26 +127,21 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public bool isPlaying { get; private set; }
 		public void Play ()
 		{
-			isPlaying = true;
 			Host.Print ("sound played: " + (clip == null ? "none" : clip.name));
 		}
 		public void PlayOneShot (AudioClip oneShot) { Host.Print ("sound played: " + oneShot.name); }
 		public void Stop ()
 		{
-			isPlaying = false;
 			Host.Print ("sound stopped: " + (clip == null ? "none" : clip.name));
 		}
 		public void Pause ()
 		{
-			isPlaying = false;
 			Host.Print ("sound paused: " + (clip == null ? "none" : clip.name));
 		}
 		public void UnPause ()
 		{
-			isPlaying = true;
 			Host.Print ("sound resumed: " + (clip == null ? "none" : clip.name));
 		}
 	}
@@ -170,15 +165,11 @@ namespace UnityEngine
 	{
 		public GameObject gameObject;
 		public Collider collider;
-		public Transform transform { get { return gameObject.transform; } }
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Vector3 point;
-		public float distance;
 	}
 
 	public static class Physics
@@ -190,8 +181,6 @@ namespace UnityEngine
 			if (Host.aimed == null || !Host.aimed.activeInHierarchy)
 				return false;
 			hitInfo.collider = Host.ColliderOf (Host.aimed);
-			hitInfo.point = Host.aimed.transform.position;
-			hitInfo.distance = Vector3.Distance (origin, hitInfo.point);
 			return true;
 		}
 	}
@@ -204,22 +193,14 @@ namespace UnityEngine
 		public WaitForSeconds (float seconds) { this.seconds = seconds; }
 	}
 
-	public abstract class CustomYieldInstruction
-	{
-		public abstract bool keepWaiting { get; }
-	}
-
-	public sealed class WaitUntil : CustomYieldInstruction
+	public sealed class WaitUntil
 	{
 		internal Func<bool> predicate;
 		public WaitUntil (Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return !predicate (); } }
 	}
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-	}
+	/// <summary>The load is requested at once and done at the end of the frame.</summary>
+	public class AsyncOperation : YieldInstruction { }
 
 	/// <summary>A real HTTP GET (HttpClient, so the http_proxy setting applies); a coroutine that yields it waits until it is done.</summary>
 	public class WWW : IDisposable
@@ -234,7 +215,6 @@ namespace UnityEngine
 
 		public WWW (string url)
 		{
-			this.url = url;
 			request = Client ().GetAsync (url);
 		}
 
@@ -250,8 +230,6 @@ namespace UnityEngine
 			return proxied;
 		}
 
-		public string url { get; private set; }
-		public bool isDone { get { return request.IsCompleted; } }
 		public string error { get { Finish (); return failure; } }
 		public byte[] bytes { get { Finish (); return body ?? new byte[0]; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString (bytes); } }
@@ -301,10 +279,9 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
 		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect, name = texture.name };
+			return new Sprite { texture = texture, name = texture.name };
 		}
 	}
 }
