@@ -15,16 +15,6 @@ public class LevelTest : SceneTest
 		Run (commands);
 	}
 
-	static bool Active (string name)
-	{
-		return Find (name).activeInHierarchy;
-	}
-
-	static string Text (string name)
-	{
-		return Find (name).GetComponent<Text> ().text;
-	}
-
 	static int Count (string line)
 	{
 		return Host.Lines.Count (l => l == line);

@@ -7,8 +7,6 @@ public class MainMenuTest : SceneTest
 {
 	static Menus_Script_Handler Menu { get { return Find ("MenuHandler").GetComponent<Menus_Script_Handler> (); } }
 
-	static bool Active (string name) { return Find (name).activeInHierarchy; }
-
 	static bool Open (int level) { return Find ("LevelButton" + level).GetComponent<Button> ().interactable && !Active ("LevelButton" + level + "/Lock"); }
 
 	static void Start (params string[] commands)

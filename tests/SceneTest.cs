@@ -28,6 +28,16 @@ public abstract class SceneTest
 		return Host.Find (name);
 	}
 
+	protected static bool Active (string name)
+	{
+		return Find (name).activeInHierarchy;
+	}
+
+	protected static string Text (string name)
+	{
+		return Find (name).GetComponent<UnityEngine.UI.Text> ().text;
+	}
+
 	protected static bool Printed (string text)
 	{
 		return Host.Lines.Any (line => line.Contains (text));

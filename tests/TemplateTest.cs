@@ -20,16 +20,6 @@ public class TemplateTest : SceneTest
 		Run ("aim " + target, "press FireButton");
 	}
 
-	static bool Active (string name)
-	{
-		return Find (name).activeInHierarchy;
-	}
-
-	static string TextOf (string name)
-	{
-		return Find (name).GetComponent<Text> ().text;
-	}
-
 	static string Clip (string character)
 	{
 		return Find (character).GetComponent<Animation> ().playing;
@@ -51,7 +41,7 @@ public class TemplateTest : SceneTest
 		Assert.False (Active ("LevelCompleteText"));
 		Assert.False (Active ("NextButton"));
 		Assert.True (Active ("RetryButton"));
-		Assert.Equal (hint, TextOf ("FailHintText"));
+		Assert.Equal (hint, Text ("FailHintText"));
 	}
 
 	static void AssertCompleted ()
@@ -105,23 +95,23 @@ public class TemplateTest : SceneTest
 		Run ("wait 0.06");
 		Assert.Equal (Position ("Level6/PlayerPosition"), Position ("sniper3DFPSMain"));
 		Assert.True (Active ("ObjectiveScreen"));
-		Assert.Equal (EconomyManager._objectiveTxts [6], TextOf ("ObjectiveText"));
+		Assert.Equal (EconomyManager._objectiveTxts [6], Text ("ObjectiveText"));
 		Assert.False (Active ("WeaponCamera"));
 		Assert.False (Active ("GamePlayUI"));
 		Assert.True (Active ("Level6"));
 		Assert.False (Active ("Level5"));
 		Assert.Equal ("DaySkybox", RenderSettings.skybox.name);
 		Assert.Equal (0.3f, Find ("Sniper").GetComponent<WeaponBehavior> ().fireRate);
-		Assert.Equal ("", TextOf ("ClipText"));
+		Assert.Equal ("", Text ("ClipText"));
 		Run ("wait 0.1");
-		Assert.Equal ("5/5", TextOf ("ClipText"));
+		Assert.Equal ("5/5", Text ("ClipText"));
 
 		// Another level keeps the gun's own clip; an odd one is at night.
 		SessionManager.currentLevelNumber = 1;
 		SessionManager.currentSelectedGunIndex = 0;
 		Host.LoadScene ("GamePlayScene");
 		Run ("wait 0.2");
-		Assert.Equal ("10/10", TextOf ("ClipText"));
+		Assert.Equal ("10/10", Text ("ClipText"));
 		Assert.Equal ("NightSkybox", RenderSettings.skybox.name);
 		Assert.Equal (33f / 255f, RenderSettings.ambientLight.r);
 		Assert.Empty (Host.Errors);
@@ -150,7 +140,7 @@ public class TemplateTest : SceneTest
 	{
 		Play (0);
 		Shoot ("Level0Enemy");
-		Assert.Equal ("9/10", TextOf ("ClipText"));
+		Assert.Equal ("9/10", Text ("ClipText"));
 		Assert.Equal (3, Host.Lines.Count (line => line == "OnAlert"));
 		Assert.True (Find ("Level0Enemy").GetComponent<CharacterBehaviour> ().isDead);
 		Assert.Equal ("standing_death_forward_01", Clip ("Level0Enemy"));
@@ -319,17 +309,17 @@ public class TemplateTest : SceneTest
 		Play (0);
 		Run ("drag ZoomSlider 0 0 0 80");
 		Assert.Equal (80, Find ("Handle").transform.localPosition.y);
-		Assert.Equal ("0.4", TextOf ("SliderValue"));
+		Assert.Equal ("0.4", Text ("SliderValue"));
 		Assert.True (Printed ("event: x-factor 3x"));
 		Assert.True (Printed ("event: zoom background on"));
 		Assert.False (Printed ("event: slider tutorial"));
 		Run ("drag ZoomSlider 0 0 0 500");
 		Assert.Equal (160, Find ("Handle").transform.localPosition.y);
-		Assert.Equal ("1", TextOf ("SliderValue"));
+		Assert.Equal ("1", Text ("SliderValue"));
 		Assert.True (Printed ("event: x-factor 6x"));
 		Assert.True (Printed ("event: slider tutorial"));
 		Run ("drag ZoomSlider 0 0 0 -500");
-		Assert.Equal ("0", TextOf ("SliderValue"));
+		Assert.Equal ("0", Text ("SliderValue"));
 		Assert.Equal ("event: zoom background off", Host.Lines [Host.Lines.Count - 2]);
 		Assert.Equal ("event: x-factor 1x", Host.Lines.Last ());
 		Assert.Empty (Host.Errors);
