@@ -315,9 +315,9 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases {
 
 	public void levelCheck()
 	{
-		// Defaults to 1, so the first level is open on a fresh install. The stored count must not
-		// exceed level.Length, or level[a] goes out of range.
-		playerPrefUnlockValue = PlayerPrefs.GetInt("unlockLevel", 1);
+		// Defaults to 1, so the first level is open on a fresh install. Beating the last level stores
+		// level.Length + 1, so the count is clamped to level.Length.
+		playerPrefUnlockValue = Mathf.Clamp(PlayerPrefs.GetInt("unlockLevel", 1), 0, level.Length);
 
 		for (int a=0; a<playerPrefUnlockValue; a++)
 		{

@@ -278,6 +278,12 @@ public class LevelTest : SceneTest
 		Run ("click NextButton");
 		Assert.Equal ("Yes", PlayerPrefs.GetString ("Coming_From_GP"));
 		Assert.True (Printed ("scene loaded: MainMenu"));
+		PlayerPrefs.SetInt ("unlockLevel", 12);
+		Play (12, "wait 2", "click OkButton", "send GameplayHandler level_complete_dailoug", "wait 2", "click NextButton", "wait 0.02");
+		Assert.Equal (13, PlayerPrefs.GetInt ("unlockLevel"));
+		Assert.True (Active ("LevelSelection"));
+		Assert.True (Find ("LevelButton12").GetComponent<Button> ().interactable);
+		Assert.Empty (Host.Errors);
 	}
 
 	[Fact]
