@@ -82,10 +82,10 @@ public class PickDropTrigger : MonoBehaviour {
 		if (hasCutScene) {
 			Gameplay_Script_Handler.gsh.hide_all_game_play_buttons ();
 			Gameplay_Script_Handler.gsh.map_Player.SetActive (false);
-			// The level's TimerScript, when present, has timerStop cleared for the 7 second
-			// cutscene and set again afterwards.
+			// The level's TimerScript, when present, is stopped for the 7 second cutscene and runs
+			// again afterwards.
 			if (Gameplay_Script_Handler.gsh.totalLevels [Gameplay_Script_Handler.gsh.selectedLevel_Prefs].GetComponent<TimerScript> () != null) {
-				Gameplay_Script_Handler.gsh.totalLevels [Gameplay_Script_Handler.gsh.selectedLevel_Prefs].GetComponent<TimerScript> ().timerStop = false;
+				Gameplay_Script_Handler.gsh.totalLevels [Gameplay_Script_Handler.gsh.selectedLevel_Prefs].GetComponent<TimerScript> ().timerStop = true;
 			}
 			Cutscene.SetActive (true);
 			RCCCamera.SetActive (false);
@@ -93,7 +93,7 @@ public class PickDropTrigger : MonoBehaviour {
 			RCCCamera.SetActive (true);
 			Cutscene.SetActive (false);
 			if (Gameplay_Script_Handler.gsh.totalLevels [Gameplay_Script_Handler.gsh.selectedLevel_Prefs].GetComponent<TimerScript> () != null) {
-				Gameplay_Script_Handler.gsh.totalLevels [Gameplay_Script_Handler.gsh.selectedLevel_Prefs].GetComponent<TimerScript> ().timerStop = true;
+				Gameplay_Script_Handler.gsh.totalLevels [Gameplay_Script_Handler.gsh.selectedLevel_Prefs].GetComponent<TimerScript> ().timerStop = false;
 			}
 			Gameplay_Script_Handler.gsh.show_all_game_play_buttons ();
 		}
@@ -142,7 +142,7 @@ public class PickDropTrigger : MonoBehaviour {
 
 
 		if (Gameplay_Script_Handler.gsh.totalLevels [Gameplay_Script_Handler.gsh.selectedLevel_Prefs].GetComponent<TimerScript> () != null) {
-			Gameplay_Script_Handler.gsh.totalLevels [Gameplay_Script_Handler.gsh.selectedLevel_Prefs].GetComponent<TimerScript> ().timerStop = false;
+			Gameplay_Script_Handler.gsh.totalLevels [Gameplay_Script_Handler.gsh.selectedLevel_Prefs].GetComponent<TimerScript> ().timerStop = true;
 		}
 		yield return new WaitForSeconds (1.5f);
 		Gameplay_Script_Handler.gsh.level_complete_dailoug ();

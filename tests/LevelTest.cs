@@ -231,6 +231,12 @@ public class LevelTest : SceneTest
 		Assert.False (Active ("LevelFailPanel"));
 		Run ("wait 1");
 		Assert.Equal ("Time is up, Better luck next time.", Text ("FailText"));
+		Play (2, "wait 2", "click OkButton", "stay Level2PickUp CarCollider 5.1");
+		Assert.Equal ("1:26", Text ("TimerText"));
+		Run ("wait 6.9");
+		Assert.Equal ("1:26", Text ("TimerText"));
+		Run ("wait 0.6");
+		Assert.Equal ("1:25", Text ("TimerText"));
 		Assert.Empty (Host.Errors);
 	}
 
