@@ -299,8 +299,9 @@ public class Gameplay_Script_Handler : MonoBehaviour
             totalLevels[selectedLevel_Prefs].GetComponent<TimerScript>().timerStop = true;
         }
         pause_dailoug.SetActive(true);
-        // Time keeps running for the 2 s before the ad; Ad_CallingWithDelay then slows it.
-        StartCoroutine(Ad_CallingWithDelay(true));
+        // Time keeps running for the 2 s before the ad; Ad_CallingWithDelay then slows it, unless
+        // resume_game_play stops it first.
+        StartCoroutine("Ad_CallingWithDelay", true);
     }
 
     public void resume_game_play()
@@ -315,6 +316,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
         map_Player.SetActive(true);
         show_all_game_play_buttons();
         Time.timeScale = 1f;
+        StopCoroutine("Ad_CallingWithDelay");
 
         if (totalLevels[selectedLevel_Prefs].GetComponent<TimerScript>() != null)
         {

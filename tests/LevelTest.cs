@@ -255,6 +255,9 @@ public class LevelTest : SceneTest
 		Assert.Equal (1f, Time.timeScale);
 		Assert.False (Active ("PauseDialog"));
 		Assert.True (Active ("TopButtons") && Active ("MiniMapPlayer"));
+		Run ("click PauseButton", "wait 0.5", "click ResumeButton", "wait 2");
+		Assert.Equal (1f, Time.timeScale);
+		Assert.Equal (1, Count ("ad: interstitial shown at place 3"));
 		Run ("click PauseButton", "click RestartButton");
 		Assert.Equal (2, Count ("scene loaded: Level1"));
 		Assert.False (Active ("PauseDialog"));
