@@ -1,5 +1,4 @@
 // The story levels (Level1, Level2(Shooting)) driven through the example's scenes and commands.
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -13,11 +12,6 @@ public class LevelTest : SceneTest
 		PlayerPrefs.SetInt ("Selected_level", level);
 		Host.LoadScene (level <= 10 ? "Level1" : "Level2(Shooting)");
 		Run (commands);
-	}
-
-	static int Count (string line)
-	{
-		return Host.Lines.Count (l => l == line);
 	}
 
 	static GameObject MapTarget ()

@@ -38,6 +38,11 @@ public abstract class SceneTest
 		return Find (name).GetComponent<UnityEngine.UI.Text> ().text;
 	}
 
+	protected static int Count (string line)
+	{
+		return Host.Lines.Count (l => l == line);
+	}
+
 	protected static bool Printed (string text)
 	{
 		return Host.Lines.Any (line => line.Contains (text));

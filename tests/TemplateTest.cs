@@ -30,11 +30,6 @@ public class TemplateTest : SceneTest
 		return Find (name).transform.position;
 	}
 
-	static int Loads (string scene)
-	{
-		return Host.Lines.Count (line => line == "scene loaded: " + scene);
-	}
-
 	static void AssertFailed (string hint)
 	{
 		Assert.True (Active ("LevelFailText"));
@@ -141,7 +136,7 @@ public class TemplateTest : SceneTest
 		Play (0);
 		Shoot ("Level0Enemy");
 		Assert.Equal ("9/10", Text ("ClipText"));
-		Assert.Equal (3, Host.Lines.Count (line => line == "OnAlert"));
+		Assert.Equal (3, Count ("OnAlert"));
 		Assert.True (Find ("Level0Enemy").GetComponent<CharacterBehaviour> ().isDead);
 		Assert.Equal ("standing_death_forward_01", Clip ("Level0Enemy"));
 		Assert.Equal ("Alert_02", Clip ("Level0Man"));
@@ -253,12 +248,12 @@ public class TemplateTest : SceneTest
 		Assert.NotEqual (at, Position ("Level0Enemy"));
 
 		Run ("click PauseButton", "click RestartButton", "wait 0.1");
-		Assert.Equal (1, Loads ("LoadingScene"));
+		Assert.Equal (1, Count ("scene loaded: LoadingScene"));
 		Assert.Equal ("GamePlayScene", Host.sceneName);
 		Assert.Equal (1, Time.timeScale);
 		Assert.True (Active ("ObjectiveScreen"));
 		Run ("click StartButton", "click PauseButton", "click PauseHomeButton", "wait 0.1");
-		Assert.Equal (2, Loads ("LoadingScene"));
+		Assert.Equal (2, Count ("scene loaded: LoadingScene"));
 		Assert.Equal ("GameScene", Host.sceneName);
 		Assert.True (Active ("MainMenu"));
 		Assert.Equal (1, Time.timeScale);
@@ -288,7 +283,7 @@ public class TemplateTest : SceneTest
 		Assert.Equal ("GamePlayScene", Host.sceneName);
 		Run ("send GamePlayManager OnPlayerDeath", "wait 3", "click HomeButton", "wait 0.1");
 		Assert.Equal ("GameScene", Host.sceneName);
-		Assert.Equal (4, Loads ("LoadingScene"));
+		Assert.Equal (4, Count ("scene loaded: LoadingScene"));
 		Assert.Empty (Host.Errors);
 	}
 
