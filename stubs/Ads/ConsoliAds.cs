@@ -30,7 +30,7 @@ public class ConsoliAds : MonoBehaviour
 
 	public void LogScreen (string text)
 	{
-		Debug.Log ("ad: log screen: " + text);
+		ConsoliGSSUtills.logScreen (text);
 	}
 }
 

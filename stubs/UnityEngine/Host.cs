@@ -62,6 +62,12 @@ namespace UnityEngine
 			Print (line);
 		}
 
+		/// <summary>An exception is printed with where it was thrown, as the engine logs it and goes on.</summary>
+		internal static void Error (Exception e, string where)
+		{
+			Error ("Exception: " + e.GetType ().Name + ": " + e.Message + " (" + where + ")");
+		}
+
 		/// <summary>Clears every object, scene, preference and timer, as a new start of the player.</summary>
 		public static void Reset ()
 		{
@@ -154,7 +160,7 @@ namespace UnityEngine
 				try {
 					input ();
 				} catch (Exception e) {
-					Error ("Exception: " + e.GetType ().Name + ": " + e.Message + " (input)");
+					Error (e, "input");
 				}
 			foreach (GameObject[] pair in stays.ToList ())
 				Contact (pair [0], pair [1], "OnTriggerStay");
@@ -493,7 +499,7 @@ namespace UnityEngine
 				if (result is IEnumerator && b is MonoBehaviour)
 					StartCoroutine ((MonoBehaviour)b, (IEnumerator)result, name);
 			} catch (TargetInvocationException e) {
-				Error ("Exception: " + e.InnerException.GetType ().Name + ": " + e.InnerException.Message + " (" + b.GetType ().Name + "." + name + ")");
+				Error (e.InnerException, b.GetType ().Name + "." + name);
 			}
 			return true;
 		}
@@ -555,7 +561,7 @@ namespace UnityEngine
 				try {
 					more = top.MoveNext ();
 				} catch (Exception e) {
-					Error ("Exception: " + e.GetType ().Name + ": " + e.Message + " (coroutine " + c.owner.GetType ().Name + ")");
+					Error (e, "coroutine " + c.owner.GetType ().Name);
 					c.done = true;
 					return;
 				}

@@ -127,22 +127,14 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public void Play ()
+		public void Play () { Report ("played", clip); }
+		public void PlayOneShot (AudioClip oneShot) { Report ("played", oneShot); }
+		public void Stop () { Report ("stopped", clip); }
+		public void Pause () { Report ("paused", clip); }
+		public void UnPause () { Report ("resumed", clip); }
+		static void Report (string what, AudioClip sound)
 		{
-			Host.Print ("sound played: " + (clip == null ? "none" : clip.name));
-		}
-		public void PlayOneShot (AudioClip oneShot) { Host.Print ("sound played: " + oneShot.name); }
-		public void Stop ()
-		{
-			Host.Print ("sound stopped: " + (clip == null ? "none" : clip.name));
-		}
-		public void Pause ()
-		{
-			Host.Print ("sound paused: " + (clip == null ? "none" : clip.name));
-		}
-		public void UnPause ()
-		{
-			Host.Print ("sound resumed: " + (clip == null ? "none" : clip.name));
+			Host.Print ("sound " + what + ": " + (sound == null ? "none" : sound.name));
 		}
 	}
 

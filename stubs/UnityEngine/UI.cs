@@ -65,7 +65,7 @@ namespace UnityEngine.Events
 				try {
 					call ();
 				} catch (Exception e) {
-					Host.Error ("Exception: " + e.GetType ().Name + ": " + e.Message + " (event listener)");
+					Host.Error (e, "event listener");
 				}
 		}
 	}
