@@ -192,15 +192,10 @@ public static class LevelScenes
 			h.TransformBtn = h.gp_1.transform.Find ("TransformButton").gameObject;
 			h.ActionButton = h.gp_1.transform.Find ("ActionButton").gameObject;
 			h.Door = doors;
-			h.inputControlHandler = Find<InputControl> ("InputControl");
+			h.inputControlHandler = Host.Find ("InputControl").GetComponent<InputControl> ();
 			h._gamePlayUIManager = canvas.GetComponent<GamePlayUIManager> ();
 			h.fpsPlayerScript = fpsPlayer.GetComponent<FPSPlayer> ();
 		});
-	}
-
-	static T Find<T> (string name)
-	{
-		return Host.Find (name).GetComponent<T> ();
 	}
 
 	static GameObject Weapon (string name)
