@@ -211,7 +211,7 @@ public class GamePlayManager : MonoBehaviour {
 	/// <summary>
 	/// Removed from _characters first, so later alerts skip the dead character. Checks run in
 	/// order: innocent, wrong enemy, missed headshot, then count. isLevelEnd lets only the first
-	/// failure set the hint and start LevelEndCR.
+	/// ending set the hint and start LevelEndCR.
 	/// </summary>
 	public void S3DCharacterDamage_onDie (GameObject characterObj)
 	{ 
@@ -257,8 +257,10 @@ public class GamePlayManager : MonoBehaviour {
 
 			// With a target of 3 for this level, the third valid kill starts the completion
 			// screen.
-			if (_currentLevelScript.killCount >= EconomyManager._killCountArr [SessionManager.currentLevelNumber])
+			if (!isLevelEnd && _currentLevelScript.killCount >= EconomyManager._killCountArr [SessionManager.currentLevelNumber]) {
+				isLevelEnd = true;
 				StartCoroutine ("LevelEndCR", true);
+			}
 		}
 	}
 
@@ -269,11 +271,13 @@ public class GamePlayManager : MonoBehaviour {
 			_pauseScript.gameObject.SetActive (false);
 		} else if (btn.CompareTag (Constants.TAG_BTN_PAUSE_HOME)) {
 			SessionManager.loadingSceneIndex = SceneNameEnum.GameScene;
+			Time.timeScale = 1;
 			SceneNameEnum gm = SceneNameEnum.LoadingScene;
 			// Loads synchronously, while the level-end buttons load LoadingScene asynchronously.
 			SceneManager.LoadScene (gm.ToString());
 		} else if (btn.CompareTag (Constants.TAG_BTN_PAUSE_RESTART)) {
 			SessionManager.loadingSceneIndex = SceneNameEnum.GamePlayScene;
+			Time.timeScale = 1;
 			SceneManager.LoadScene (SceneNameEnum.LoadingScene.ToString ());
 		}
 	}
@@ -295,7 +299,10 @@ public class GamePlayManager : MonoBehaviour {
 	}
 
 	public void OnPlayerDeath() {
-		StartCoroutine ("LevelEndCR", false);
+		if (!isLevelEnd) {
+			isLevelEnd = true;
+			StartCoroutine ("LevelEndCR", false);
+		}
 	}
 
 

@@ -175,6 +175,14 @@ public class TemplateTest : SceneTest
 		Run ("wait 3");
 		AssertCompleted ();
 
+		// Only the first ending counts: a valid kill after a failure completes nothing.
+		Play (0);
+		Shoot ("Level0Woman");
+		Run ("wait 1");
+		Shoot ("Level0Enemy");
+		Run ("wait 3");
+		AssertFailed ("You have killed an innocent.");
+
 		Play (2);
 		Shoot ("Level2Enemy");
 		Run ("wait 3.5");
@@ -247,7 +255,9 @@ public class TemplateTest : SceneTest
 		Assert.False (Active ("PauseScreen"));
 		Assert.NotEqual (at, Position ("Level0Enemy"));
 
-		Run ("click PauseButton", "click RestartButton", "wait 0.1");
+		Run ("click PauseButton", "click RestartButton");
+		Assert.Equal (1, Time.timeScale);
+		Run ("wait 0.1");
 		Assert.Equal (1, Count ("scene loaded: LoadingScene"));
 		Assert.Equal ("GamePlayScene", Host.sceneName);
 		Assert.Equal (1, Time.timeScale);
@@ -295,6 +305,12 @@ public class TemplateTest : SceneTest
 		Assert.False (Active ("LevelCompleteFail"));
 		Run ("wait 0.2");
 		AssertFailed ("");
+
+		// A death after the level is won does not fail it.
+		Play (0);
+		Shoot ("Level0Enemy");
+		Run ("send GamePlayManager OnPlayerDeath", "wait 3.1");
+		AssertCompleted ();
 		Assert.Empty (Host.Errors);
 	}
 
