@@ -154,7 +154,6 @@ public class LevelHandler : MonoBehaviour {
 			temp.transform.GetChild (1).GetChild (1).gameObject.SetActive (true);
 
 			yield return new WaitForSeconds (1.5f);
-		temp.transform.GetChild (0).GetComponent<v3rdPersonCamera> ().target = FighterMom.transform;
 
 			yield return new WaitForSeconds (0.1f);
 			if (SoundManager_Script._instance != null){
@@ -164,6 +163,7 @@ public class LevelHandler : MonoBehaviour {
 			// FighterMom serves only as the template. The copy is what gets parented under temp.
 			GameObject FinalPlayer = Instantiate (FighterMom);
 			FinalPlayer.transform.parent = temp.transform;
+			temp.transform.GetChild (0).GetComponent<v3rdPersonCamera> ().target = FinalPlayer.transform;
 			// Destroy takes effect at the end of the frame, so after this wait the destroyed child
 			// is gone and child indices have shifted.
 			yield return new WaitForSeconds (0.2f);

@@ -83,8 +83,7 @@ public class LevelTest : SceneTest
 		Run ("wait 0.1");
 		GameObject fighter = Find ("MomRig").transform.GetChild (1).gameObject;
 		Assert.Equal ("FighterMom(Clone)", fighter.name);
-		// The camera is pointed at FighterMom itself, before the copy exists.
-		Assert.Same (Find ("FighterMom").transform, Find ("MomCamera").GetComponent<v3rdPersonCamera> ().target);
+		Assert.Same (fighter.transform, Find ("MomCamera").GetComponent<v3rdPersonCamera> ().target);
 		Assert.Same (fighter, MapTarget ());
 		Assert.True (fighter.transform.GetChild (0).gameObject.activeSelf);
 		Assert.False (fighter.transform.GetChild (1).gameObject.activeSelf);
