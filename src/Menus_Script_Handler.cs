@@ -272,7 +272,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases {
 		case 3:
 			QualitySettings.SetQualityLevel (5, false);
 			QualitySettings.vSyncCount = 0;
-			QualitySettings.antiAliasing = 1;
+			QualitySettings.antiAliasing = 2;
 			lowCheck.SetActive (false);
 			mediumCheck.SetActive (false);
 			highCheck.SetActive (true);

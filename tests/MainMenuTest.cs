@@ -114,7 +114,7 @@ public class MainMenuTest : SceneTest
 			Run ("click " + buttons [i]);
 			Assert.Equal (new[] { 1, 3, 5 } [i], QualitySettings.GetQualityLevel ());
 			Assert.Equal (0, QualitySettings.vSyncCount);
-			Assert.Equal (i == 2 ? 1 : 0, QualitySettings.antiAliasing);
+			Assert.Equal (i == 2 ? 2 : 0, QualitySettings.antiAliasing);
 			Assert.True (checks.All (c => Active (c) == (c == checks [i])));
 		}
 		Run ("click SettingsCloseButton");

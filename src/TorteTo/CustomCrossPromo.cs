@@ -81,6 +81,7 @@ namespace TorteTo
 					}
 
 				}
+				w.Dispose ();
 			} else {
 				InvokeRepeating ("verifyTextures", 3f, 3f);
 			}
@@ -115,6 +116,9 @@ namespace TorteTo
 
 		public void onClick ()
 		{
+			// Nothing is shown before the first rotation tick, nor when no icon loaded.
+			if (currentPromotionIndex < 0 || currentPromotionIndex >= promotionalSprites.Count)
+				return;
 			try{
 				StartCoroutine(updateClickCounter());
 			}catch(Exception){
