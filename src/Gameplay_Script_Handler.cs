@@ -130,11 +130,11 @@ public class Gameplay_Script_Handler : MonoBehaviour
     {
         DoorOpenBtn.SetActive(true);
     }
-    public void showTransformationBtn(bool temp)
+    public void showTransformationBtn(bool show)
     {
-        TransformBtn.SetActive(temp);
+        TransformBtn.SetActive(show);
         //for tutorial
-        if (temp)
+        if (show)
         {
             // The hint child is shown once per install, since the pref persists.
             if (PlayerPrefs.GetInt("tutorialTransformation", 0) != 1)
@@ -183,18 +183,19 @@ public class Gameplay_Script_Handler : MonoBehaviour
         StartCoroutine(DelayWaitDied(false, "They Killed the innocent, Be Quick and Better luck next time."));
     }
     /// <summary>
-    /// Waits 3 s of scaled time, then completes when temp is true, otherwise fails with tempText.
+    /// Waits 3 s of scaled time, then completes when levelComplete is true, otherwise fails with
+    /// failMessage.
     /// </summary>
-    public IEnumerator DelayWaitDied(bool temp,string tempText)
+    public IEnumerator DelayWaitDied(bool levelComplete,string failMessage)
     {
         yield return new WaitForSeconds(3f);
-        if (temp)
+        if (levelComplete)
         {
             level_complete_dailoug();
         }
         else
         {
-            level_fail_dailoug(tempText);
+            level_fail_dailoug(failMessage);
         }
     }
 
@@ -249,14 +250,14 @@ public class Gameplay_Script_Handler : MonoBehaviour
         gp_3.SetActive(true);
     }
 
-    private void objective_text(string temp)
+    private void objective_text(string text)
     {
-        objective_dailoug.transform.GetChild(2).GetChild(1).GetComponent<Text>().text = temp;
+        objective_dailoug.transform.GetChild(2).GetChild(1).GetComponent<Text>().text = text;
     }
     // shows a custom objective string at any point of the level
-    public void showSecondaryObjective(string temp)
+    public void showSecondaryObjective(string objective)
     {
-        objective_text(temp);
+        objective_text(objective);
         objective_dailoug.SetActive(true);
     }
 
@@ -358,7 +359,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
         level_complete.SetActive(true);
     }
 
-    public void level_fail_dailoug(string temp)
+    public void level_fail_dailoug(string failMessage)
     {
         // Only the first of fail or complete runs; nothing here clears the flag, so later calls in
         // this scene do nothing.
@@ -374,7 +375,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
             map_Player.SetActive(false);
             hide_all_game_play_buttons();
             Handheld.Vibrate();
-            failText.text = temp;
+            failText.text = failMessage;
             level_fail.SetActive(true);
             StartCoroutine(Ad_CallingWithDelay(false));
         }

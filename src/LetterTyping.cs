@@ -7,9 +7,9 @@ public class LetterTyping : MonoBehaviour
 {
     public Text MyText;
 
-    public void startPrinting(int temp)
+    public void startPrinting(int loopLength)
     {
-        StartCoroutine(StartTextAnimation(temp));
+        StartCoroutine(StartTextAnimation(loopLength));
     }
 
     IEnumerator StartTextAnimation(int loopLength)

@@ -133,13 +133,13 @@ public class LevelHandler : MonoBehaviour {
 		// Relies on the child order of SimpleMom's parent. Child 0 carries the v3rdPersonCamera,
 		// child 1 holds the two effect objects shown in sequence, and child 2 is placed at the old
 		// position.
-		GameObject temp = SimpleMom.transform.parent.gameObject;
+		GameObject rig = SimpleMom.transform.parent.gameObject;
 
 			FighterMom.transform.position = new Vector3 (SimpleMom.transform.position.x , SimpleMom.transform.position.y + 0.3f, SimpleMom.transform.position.z);
 			FighterMom.transform.rotation = SimpleMom.transform.rotation;
-			temp.transform.GetChild (2).position = SimpleMom.transform.position;
-			temp.transform.GetChild (2).rotation = SimpleMom.transform.rotation;
-			temp.transform.GetChild (2).gameObject.SetActive (true);
+			rig.transform.GetChild (2).position = SimpleMom.transform.position;
+			rig.transform.GetChild (2).rotation = SimpleMom.transform.rotation;
+			rig.transform.GetChild (2).gameObject.SetActive (true);
 			Destroy (SimpleMom);
 
 			// The steps below are timed. The whole sequence takes 1 + 1 + 1.5 + 0.1 + 0.2 = 3.8
@@ -148,10 +148,10 @@ public class LevelHandler : MonoBehaviour {
 			if (SoundManager_Script._instance != null){
 				SoundManager_Script._instance.PlayMagicSound ();
 			}
-			temp.transform.GetChild (1).GetChild (0).gameObject.SetActive (true);
+			rig.transform.GetChild (1).GetChild (0).gameObject.SetActive (true);
 
 			yield return new WaitForSeconds (1f);
-			temp.transform.GetChild (1).GetChild (1).gameObject.SetActive (true);
+			rig.transform.GetChild (1).GetChild (1).gameObject.SetActive (true);
 
 			yield return new WaitForSeconds (1.5f);
 
@@ -159,20 +159,20 @@ public class LevelHandler : MonoBehaviour {
 			if (SoundManager_Script._instance != null){
 				SoundManager_Script._instance.StopMagicSound ();
 			}
-			Destroy (temp.transform.GetChild (1).gameObject);
-			// FighterMom serves only as the template. The copy is what gets parented under temp.
+			Destroy (rig.transform.GetChild (1).gameObject);
+			// FighterMom serves only as the template. The copy is what gets parented under the rig.
 			GameObject FinalPlayer = Instantiate (FighterMom);
-			FinalPlayer.transform.parent = temp.transform;
-			temp.transform.GetChild (0).GetComponent<v3rdPersonCamera> ().target = FinalPlayer.transform;
+			FinalPlayer.transform.parent = rig.transform;
+			rig.transform.GetChild (0).GetComponent<v3rdPersonCamera> ().target = FinalPlayer.transform;
 			// Destroy takes effect at the end of the frame, so after this wait the destroyed child
 			// is gone and child indices have shifted.
 			yield return new WaitForSeconds (0.2f);
 
 
 			if (hasWeapon) {
-				temp.transform.GetChild (1).gameObject.GetComponent<PlayerWeaponManager> ().assignWeapon (1);
+				rig.transform.GetChild (1).gameObject.GetComponent<PlayerWeaponManager> ().assignWeapon (1);
 			}
-			mapTarget.m_Target = temp.transform.GetChild (1).gameObject;
+			mapTarget.m_Target = rig.transform.GetChild (1).gameObject;
 			Debug.Log ("MiniMapTarget: " + mapTarget.m_Target);
 
 			Gameplay_Script_Handler.gsh.showTransformationBtn (false);

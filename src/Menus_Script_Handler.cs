@@ -173,29 +173,29 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases {
 	}
 
 	// AboutUs Dialoug
-	public void aboutUsDialoug(bool temp)
+	public void aboutUsDialoug(bool show)
 	{
 		if (SoundManager_Script._instance != null){
 			SoundManager_Script._instance.buttonClickSound ();
 		}
-		if (temp == true) {
+		if (show == true) {
 			aboutUs_Dialoug.SetActive (true);
 		}
-		else if(temp == false){
+		else if(show == false){
 			aboutUs_Dialoug.SetActive (false);
 		}
 	}
 
 	// Setting Dialoug
-	public void settingsDialoug(bool temp)
+	public void settingsDialoug(bool show)
 	{
 		if (SoundManager_Script._instance != null){
 			SoundManager_Script._instance.buttonClickSound ();
 		}
-		if (temp == true) {
+		if (show == true) {
 			settings_Dialoug.SetActive (true);
 		}
-		else if(temp == false){
+		else if(show == false){
 			settings_Dialoug.SetActive (false);
 		}
 	}
@@ -243,13 +243,13 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases {
 	}
 
 	// Quality Settings
-	public void changeQuality_Settings(int temp){
+	public void changeQuality_Settings(int quality){
 		if (SoundManager_Script._instance != null){
 			SoundManager_Script._instance.buttonClickSound ();
 		}
 		// UI choice 1, 2, 3 maps to quality index 1, 3, 5, with vSync off. Anti-aliasing is set
 		// only for high. Other values change nothing, including the check marks.
-		switch (temp) {
+		switch (quality) {
 		
 		case 1:
 			QualitySettings.SetQualityLevel(1, false);

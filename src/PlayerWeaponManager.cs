@@ -8,13 +8,13 @@ public class PlayerWeaponManager : MonoBehaviour {
 		
 	}
 	//Called from LevelHandler.cs
-	public void assignWeapon(int temp){
+	public void assignWeapon(int weaponNumber){
 		for (int a = 0; a < allWeapons.Length; a++) {
 			allWeapons [a].SetActive (false);
 		}
-		if (temp != 0) {
-			this.gameObject.GetComponent<vMeleeManager> ().rightWeapon = allWeapons [temp - 1].transform.GetChild(0).GetComponent<vMeleeWeapon>();
-			allWeapons [temp - 1].SetActive (true);
+		if (weaponNumber != 0) {
+			this.gameObject.GetComponent<vMeleeManager> ().rightWeapon = allWeapons [weaponNumber - 1].transform.GetChild(0).GetComponent<vMeleeWeapon>();
+			allWeapons [weaponNumber - 1].SetActive (true);
 		} 
 		else {
 			this.gameObject.GetComponent<vMeleeManager> ().rightWeapon = null;
