@@ -157,7 +157,7 @@ public class CharacterBehaviour : CommonCharacterBehaviour {
 								// from overriding the run started below.
 								StopCoroutine ("moveAfterIdle");
 								StopCoroutine ("resumeWalkingCR");
-								StartCoroutine ("runAfterALertCR");
+								StartCoroutine ("runAfterAlertCR");
 								// A walking or running character keeps its current clip until
 								// run() swaps it; only a standing one plays the alert pose first.
 								if (!isWalking && !isRunning) {
@@ -198,7 +198,7 @@ public class CharacterBehaviour : CommonCharacterBehaviour {
 				/// Started by onAlert; waits timeBeforeRun seconds, e.g. 2 gives two seconds of
 				/// alert pose before running.
 				/// </summary>
-				IEnumerator runAfterALertCR ()
+				IEnumerator runAfterAlertCR ()
 				{
 								yield return new WaitForSeconds (timeBeforeRun);
 

@@ -219,7 +219,7 @@ public class GamePlayManager : MonoBehaviour {
 		_currentLevelScript._characters.Remove (characterObj);
 
 		CharacterBehaviour _ch = characterObj.GetComponent<CharacterBehaviour> ();
-		S3DCharacterDamage _c = characterObj.GetComponent<S3DCharacterDamage> ();
+		S3DCharacterDamage _damage = characterObj.GetComponent<S3DCharacterDamage> ();
 
 		// Returns even when the level has already ended, so these kills are never counted.
 		if (_ch.type == CharacterTypeEnum.CIVILIANFEMALE || _ch.type == CharacterTypeEnum.CIVILIANMALE) {
@@ -244,7 +244,7 @@ public class GamePlayManager : MonoBehaviour {
 			}
 
 			// An enemy flagged HeadshotKill fails the level unless the hit was a headshot.
-			if (_ch.HeadshotKill && !_c.hitHeadShot) {
+			if (_ch.HeadshotKill && !_damage.hitHeadShot) {
 				if (!isLevelEnd) {
 					isLevelEnd = true;
 					_levelCompltFailScript.txt_failHint.text = Constants.LevelFailHintTexts (LevelFailHintEnum.HEADSHOT);

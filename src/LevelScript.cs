@@ -24,10 +24,10 @@ public class LevelScript : MonoBehaviour {
 
 	public void startGame () {
 		foreach (GameObject _gO in _characters) {
-			CharacterBehaviour _papparazziBeh = _gO.GetComponent<CharacterBehaviour> ();
+			CharacterBehaviour _characterBeh = _gO.GetComponent<CharacterBehaviour> ();
 			// Objects without a CharacterBehaviour, or with it disabled, are skipped.
-			if (_papparazziBeh != null && _papparazziBeh.isActiveAndEnabled) {
-				_papparazziBeh.startCharacterBehaviour ();
+			if (_characterBeh != null && _characterBeh.isActiveAndEnabled) {
+				_characterBeh.startCharacterBehaviour ();
 			}
 		}
 	}
