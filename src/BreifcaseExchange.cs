@@ -30,8 +30,6 @@ public class BreifcaseExchange : MonoBehaviour
 	public void BriefCaseExchangeWith(GameObject otherGuy){
 		_otherGuy = otherGuy;
 		CharacterBehaviour otherGuyBehav = otherGuy.GetComponent<CharacterBehaviour>();
-		BreifcaseExchange otherGuyBCase = otherGuy.GetComponent<BreifcaseExchange>();
-
 		// Started by name so that the alert handler can stop it.
 		StartCoroutine("replacingBriefCasesCR");
 		_characterBehav._spMove.Pause(talkingTime);
@@ -59,7 +57,6 @@ public class BreifcaseExchange : MonoBehaviour
 		// With talkingTime at 10, the hand-over animation starts at 6 s, the cases swap at 7 s and
 		// walking resumes at 10 s.
 		yield return new WaitForSeconds(6);
-		CharacterBehaviour otherGuyBehav = _otherGuy.GetComponent<CharacterBehaviour>();
 		_characterBehav.playAnimation(CharacterAnimEnum.bage_exchange_L);
 		StartCoroutine("replaceBriefCaseEndCR");
 
@@ -73,7 +70,7 @@ public class BreifcaseExchange : MonoBehaviour
 	bool GamePlayManager_onWrongEnemyKilled (GameObject killedGuy)
 	{
 		// True means the killed character is not this target.
-		if(killedGuy != (gameObject))
+		if(killedGuy != gameObject)
 			return true;
 		return false;
 	}

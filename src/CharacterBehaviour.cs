@@ -174,12 +174,12 @@ public class CharacterBehaviour : CommonCharacterBehaviour {
 								isDead = true;
 								Debug.Log ("OnDeath()");
 
-								SWS.splineMove spGO = (SWS.splineMove)this.gameObject.GetComponent (typeof(SWS.splineMove));
+								SWS.splineMove spMove = this.GetComponent<SWS.splineMove> ();
 
 								// Stop is only called on an active mover; a disabled one has
 								// nothing to halt.
-								if (spGO != null && spGO.isActiveAndEnabled) {
-												spGO.Stop ();
+								if (spMove != null && spMove.isActiveAndEnabled) {
+												spMove.Stop ();
 								}
 
 								playAnimation (_deathAnimState);

@@ -66,7 +66,7 @@ public class GamePlayManager : MonoBehaviour {
 		// Runs before populateObjectiveScreenData reads EconomyManager._objectiveTxts.
 		EconomyManager.loadGameEconomy ();
 
-		//Setting position and initial rotation of playeer
+		//Setting position and initial rotation of player
 		sniper3DFPSMain.transform.position = _playerTransforms [SessionManager.currentLevelNumber].position;
 		sniper3DFPSMain.transform.rotation = _playerTransforms [SessionManager.currentLevelNumber].rotation;
 		// Kept off until the objective start button turns it back on.
@@ -272,9 +272,8 @@ public class GamePlayManager : MonoBehaviour {
 		} else if (btn.CompareTag (Constants.TAG_BTN_PAUSE_HOME)) {
 			SessionManager.loadingSceneIndex = SceneNameEnum.GameScene;
 			Time.timeScale = 1;
-			SceneNameEnum gm = SceneNameEnum.LoadingScene;
 			// Loads synchronously, while the level-end buttons load LoadingScene asynchronously.
-			SceneManager.LoadScene (gm.ToString());
+			SceneManager.LoadScene (SceneNameEnum.LoadingScene.ToString ());
 		} else if (btn.CompareTag (Constants.TAG_BTN_PAUSE_RESTART)) {
 			SessionManager.loadingSceneIndex = SceneNameEnum.GamePlayScene;
 			Time.timeScale = 1;

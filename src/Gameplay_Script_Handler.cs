@@ -428,7 +428,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
     /// Runs after pause, fail or complete: waits 2 s, shows an ad, then slows time almost to zero;
     /// resume, restart and home set it back to 1.
     /// </summary>
-    System.Collections.IEnumerator Ad_CallingWithDelay(bool paused)
+    IEnumerator Ad_CallingWithDelay(bool paused)
     {
         yield return new WaitForSeconds(2f);
         if (paused)

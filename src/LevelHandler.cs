@@ -70,8 +70,8 @@ public class LevelHandler : MonoBehaviour {
 			MomControls.SetActive (false);
 			// The vehicle's first child is the part moved to the spawn point and followed by the
 			// minimap. The root is only activated.
-			policeVehicle.transform.GetChild (0).gameObject.transform.position = Player.position;
-			policeVehicle.transform.GetChild (0).gameObject.transform.rotation = Player.rotation;
+			policeVehicle.transform.GetChild (0).position = Player.position;
+			policeVehicle.transform.GetChild (0).rotation = Player.rotation;
 
 			mapTarget.m_Target = policeVehicle.transform.GetChild (0).gameObject;
 
@@ -109,8 +109,8 @@ public class LevelHandler : MonoBehaviour {
 				ShowTransformationbutton ();
 			}
 		} else if (vehicleLevel) {
-			policeVehicle.transform.GetChild (0).gameObject.transform.position = Player.position;
-			policeVehicle.transform.GetChild (0).gameObject.transform.rotation = Player.rotation;
+			policeVehicle.transform.GetChild (0).position = Player.position;
+			policeVehicle.transform.GetChild (0).rotation = Player.rotation;
 
 			mapTarget.m_Target = policeVehicle.transform.GetChild (0).gameObject;
 

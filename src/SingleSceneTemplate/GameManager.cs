@@ -123,22 +123,22 @@ namespace SingleSceneTemplate
 
 								} else if (btn.CompareTag (Constants.TAG_BTN_LVLEND_HOME)) {
 
-												UnityEngine.SceneManagement.SceneManager.LoadSceneAsync (SceneNameEnum.LoadingScene.ToString ());
+												SceneManager.LoadSceneAsync (SceneNameEnum.LoadingScene.ToString ());
 
 								} else if (btn.CompareTag (Constants.TAG_BTN_LVLEND_NEXT)) {
 
-												UnityEngine.SceneManagement.SceneManager.LoadSceneAsync (SceneNameEnum.LoadingScene.ToString ());
+												SceneManager.LoadSceneAsync (SceneNameEnum.LoadingScene.ToString ());
 								}
 				}
 
 				private void GamePlayManager_OnRestartEvent ()
 				{
-								UnityEngine.SceneManagement.SceneManager.LoadSceneAsync (SceneNameEnum.LoadingScene.ToString ());
+								SceneManager.LoadSceneAsync (SceneNameEnum.LoadingScene.ToString ());
 				}
 
 				private void GamePlayManager_OnHomeBtnEvent ()
 				{
-								UnityEngine.SceneManagement.SceneManager.LoadSceneAsync (SceneNameEnum.LoadingScene.ToString ());
+								SceneManager.LoadSceneAsync (SceneNameEnum.LoadingScene.ToString ());
 				}
 }
 }
