@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using SingleSceneTemplate;
 
 public class LevelCompleteFail : MonoBehaviour {
-	#region Leve end event
+	#region Level end event
 	public delegate void LevelEndButtonEvent (Button btn);
 	public static event LevelEndButtonEvent OnLevelEndBtnEvent;
 	#endregion

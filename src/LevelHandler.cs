@@ -186,7 +186,7 @@ public class LevelHandler : MonoBehaviour {
 		
 	}
 
-	//When anemy Dies. This fuction Needs to be called
+	//When an enemy dies. This function needs to be called
 	public void EnemyKilled(){
 		// Not clamped. More calls than TotalTargets drive RemainingTargets below zero and the
 		// reported kills above the total.

@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 
 namespace SelleNix
 {
-    // Receives drag-events and forwads them to subscribers        
+    // Receives drag-events and forwards them to subscribers        
     public class TouchesHandler : MonoBehaviour, IDragHandler, IBeginDragHandler
     {
         /// <summary>
